@@ -7,7 +7,6 @@ using Syrofen.Framework.Application;
 using Syrofen.Framework.Object;
 using Syrofen.Support.Support;
 using Domain = Syrofen.Domain;
-using Syrofen.Support.Units;
 using Syrofen.Framework.ConfigurationManagement;
 using Syrofen.Framework.Adapting;
 

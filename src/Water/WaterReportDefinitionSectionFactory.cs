@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Syrofen.Domain;
-using Syrofen.Domain.FireFlow;
-using Syrofen.Domain.ModelingObjects.Water;
 using Syrofen.Domain.Water;
 using Syrofen.Framework.Adapting;
 using Syrofen.Framework.Application;
@@ -158,7 +156,7 @@ namespace Syrofen.Reporting.Water
 		/// Returns the position of the exact time step in the result set. For example, with steps
 		/// {0, 0.5, 1} and 1 second, the index is 2.
 		/// </summary>
-		protected override int GetTimeStepIndex(int timeInSeconds, int scenarioID)
+		protected override int GetTimeStepIndex(double timeInSeconds, int scenarioID)
 		{
 			IResultDataConnection resultDataConnetion = DomainProject.DomainDataSet.NumericalEngine("EpaNetEngine").ResultDataConnection;
 
@@ -172,7 +170,7 @@ namespace Syrofen.Reporting.Water
 			{
 				double t = timeStepinSeconds[i];
 				// The comparison is exact, so a value between two stored steps returns -1.
-				if (Convert.ToInt32(timeInSeconds) == t)
+				if (timeInSeconds == t)
 				{
 					return i;
 				}
@@ -226,9 +224,8 @@ namespace Syrofen.Reporting.Water
 			IList<IReportDefinitionSection> reportDefinitionSections = new List<IReportDefinitionSection>();
 			ITableEditorModel tableEditorModel = QueryApplicationState.QueryLateralInventory<ITableEditorModel>(scenarioID);
 
-            // A lateral section is added only when the model reports exactly one row. Zero or
-            // several rows give an empty list.
-            if (tableEditorModel.Count == 1)
+            // A lateral section is added whenever the model reports rows; no rows give an empty list.
+            if (tableEditorModel.Count > 0)
             {
                 Report_Sections.Tabular.LateralInventoryReportSection reportDefinitionSection =
                     new Report_Sections.Tabular.LateralInventoryReportSection(

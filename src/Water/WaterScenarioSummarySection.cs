@@ -4,7 +4,6 @@ using Syrofen.Domain.Water;
 using Syrofen.Support.Support;
 using Syrofen.Framework.Application;
 using Syrofen.Framework.Application.HMIManagement;
-using Syrofen.Support.Extensions;
 
 namespace Syrofen.Reporting.Water
 {

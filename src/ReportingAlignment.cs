@@ -1,0 +1,9 @@
+namespace Syrofen.Reporting
+{
+	public enum ReportingAlignment
+	{
+		Left,
+		Center,
+		Right
+	}
+}

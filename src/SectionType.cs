@@ -1,0 +1,17 @@
+namespace Syrofen.Reporting
+{
+	public enum SectionType
+	{
+		ScenarioSummary,
+		HydraulicSummary,
+		WaterQuality,
+		NetworkInventory,
+		TransientNetworkInventory,
+		PressurePipeInventory,
+		ConduitInventory,
+		LateralInventory,
+		Table,
+		Graph,
+		Profile
+	}
+}
