@@ -6,7 +6,5 @@ namespace Syrofen.Reporting
 	public interface IReportDefinitionSection
 	{
 		string SectionTitle { get; }
-
-		SectionType SectionType { get; }
 	}
 }

@@ -138,15 +138,16 @@ namespace Syrofen.Reporting.Tests
 		{
 			IField surgeTankType = m_model.DataSet.FieldManager.DomainElementField("SurgeTankType", "Hammer", "SurgeTank");
 			IField tankSection = m_model.DataSet.FieldManager.DomainElementField("TankSection", "Physical", "SurgeTank");
-			m_model.Add(DomainElementType.SurgeTank, "ST-3", surgeTankType, (int)SurgeTankType.AirFixed, tankSection, (int)TankSection.Cone);
+			m_model.Add(DomainElementType.SurgeTank, "ST-3", surgeTankType, (int)SurgeTankType.AirFixed, tankSection, (int)TankSection.Rectangular);
 			IField sinusoidal = m_model.DataSet.FieldManager.DomainElementField("Hammer_Sinusoidal", "Hammer", "PeriodicHeadFlow");
 			IField behavior = m_model.DataSet.FieldManager.DomainElementField("TransientBehavior", "Hammer", "PeriodicHeadFlow");
 			m_model.Add(DomainElementType.PeriodicHeadFlow, "PHF-3", sinusoidal, true, behavior, 1);
 
 			IList<KeyValuePair<string, string>> items = Items(SectionType.TransientNetworkInventory);
 
-			Assert.Equal("1", Value(items, "-Fixed Air Volume"));
-			Assert.Equal("2", Value(items, "-Cone"));
+			Assert.Equal("2", Value(items, "-Fixed Air Volume"));
+			Assert.Equal("0", Value(items, "-Maximum Air Volume"));
+			Assert.Equal("1", Value(items, "-Cone"));
 			Assert.Equal("1", Value(items, "-Head (Sinusoidal)"));
 			Assert.Equal("1", Value(items, "-Flow (Sinusoidal)"));
 		}
@@ -162,7 +163,7 @@ namespace Syrofen.Reporting.Tests
 		}
 
 		[Fact]
-		public void LateralInventoryHasARowLabelColumnAndEveryRowAndConduitInventoryIsEmpty()
+		public void LateralInventoryHasARowLabelColumnAndEveryRowOrNoSectionWithoutRowsAndConduitInventoryIsEmpty()
 		{
 			TableReportSectionBase table = Table(m_model.Factory.NewReportDefinitionSections(SectionType.LateralInventory, ExampleModel.BaseScenarioID));
 
@@ -170,13 +171,8 @@ namespace Syrofen.Reporting.Tests
 			Assert.Equal(new[] { "", "Count", "Length (m)" }, table.ColumnLabels);
 			Assert.Equal(new[] { new[] { "25", "2", 21.5.ToString() }, new[] { "32", "1", "15" } }, table.SectionTable);
 			Assert.Empty(m_model.Factory.NewReportDefinitionSections(SectionType.ConduitInventory, ExampleModel.BaseScenarioID));
-		}
 
-		[Fact]
-		public void LateralInventoryWithoutRowsGivesNoSection()
-		{
 			Deactivate(DomainElementType.Lateral);
-
 			Assert.Empty(m_model.Factory.NewReportDefinitionSections(SectionType.LateralInventory, ExampleModel.BaseScenarioID));
 		}
 
