@@ -3,6 +3,9 @@ using Syrofen.Support.Support;
 
 namespace Syrofen.Reporting
 {
+	/// <summary>
+	/// A table section of the pressure pipes, titled from the string table.
+	/// </summary>
 	public abstract class PressurePipeInventorySectionBase : TableReportSectionBase
 	{
 		protected PressurePipeInventorySectionBase(IDomainProject domainProject, int scenarioID)

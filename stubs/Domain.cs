@@ -80,6 +80,9 @@ namespace Syrofen.Domain
 		NumericalEngine NumericalEngine(string calculationEngineName);
 	}
 
+	/// <summary>
+	/// A labelled element with notes, active unless marked otherwise.
+	/// </summary>
 	public class ModelingElement : IModelingElement, IEditLabeled
 	{
 		public ModelingElement(int id, string label)
@@ -98,6 +101,9 @@ namespace Syrofen.Domain
 		public bool IsActive { get; set; }
 	}
 
+	/// <summary>
+	/// A scenario: its alternative of each type and its options set of each engine.
+	/// </summary>
 	public class Scenario : ModelingElement, IScenario
 	{
 		private readonly Dictionary<int, int> m_alternativeIDs = new Dictionary<int, int>();
@@ -167,6 +173,9 @@ namespace Syrofen.Domain
 		}
 	}
 
+	/// <summary>
+	/// An engine's calculation options sets and their fields.
+	/// </summary>
 	public class CalculationOptionsManager : ModelingElementManager, ICalculationOptionsManager
 	{
 		private readonly Dictionary<string, IField> m_fields = new Dictionary<string, IField>();
@@ -187,6 +196,9 @@ namespace Syrofen.Domain
 		}
 	}
 
+	/// <summary>
+	/// The scenarios, and the calculation options of each engine.
+	/// </summary>
 	public class ScenarioManager : ModelingElementManager
 	{
 		private readonly Dictionary<string, CalculationOptionsManager> m_calculationOptionsManagers = new Dictionary<string, CalculationOptionsManager>();
@@ -274,6 +286,9 @@ namespace Syrofen.Domain
 		}
 	}
 
+	/// <summary>
+	/// A calculation engine, known here by its results.
+	/// </summary>
 	public class NumericalEngine
 	{
 		public NumericalEngine()
@@ -318,6 +333,9 @@ namespace Syrofen.Domain
 		}
 	}
 
+	/// <summary>
+	/// The model: element types and alternative types with their elements, scenarios, fields and engines.
+	/// </summary>
 	public class DomainDataSet : IDomainDataSet
 	{
 		private readonly Dictionary<int, ModelingElementManager> m_domainElementManagers = new Dictionary<int, ModelingElementManager>();
@@ -384,6 +402,9 @@ namespace Syrofen.Domain
 		}
 	}
 
+	/// <summary>
+	/// Knows the order in which the host lists element types.
+	/// </summary>
 	public static class DomainElementTypeLibrary
 	{
 		/// <summary>

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Resources;
 using Syrofen.Domain;
 using Syrofen.Framework.Adapting;
+using Syrofen.Framework.Object;
 using Syrofen.Support.Support;
 
 namespace Syrofen.Framework.Application
@@ -16,6 +17,9 @@ namespace Syrofen.Framework.Application
 		IDomainDataSet DomainDataSet { get; }
 	}
 
+	/// <summary>
+	/// The open project: its data set.
+	/// </summary>
 	public class DomainProject : IDomainProject
 	{
 		public DomainProject(IDomainDataSet domainDataSet)
@@ -85,9 +89,12 @@ namespace Syrofen.Framework.Object
 
 namespace Syrofen.Framework.ConfigurationManagement
 {
+	/// <summary>
+	/// Makes the choice lists of list fields.
+	/// </summary>
 	public static class ChoiceFieldDefinitionFactory
 	{
-		public static IList NewFactoryChoiceList(Syrofen.Framework.Object.IEnumeratedField field)
+		public static IList NewFactoryChoiceList(IEnumeratedField field)
 		{
 			return NewFactoryChoiceList(field, false);
 		}
@@ -95,7 +102,7 @@ namespace Syrofen.Framework.ConfigurationManagement
 		/// <summary>
 		/// The field's choices (Key: text, Value: int), sorted by text when asked.
 		/// </summary>
-		public static IList NewFactoryChoiceList(Syrofen.Framework.Object.IEnumeratedField field, bool sortByText)
+		public static IList NewFactoryChoiceList(IEnumeratedField field, bool sortByText)
 		{
 			List<DictionaryEntryEx> choices = new List<DictionaryEntryEx>(field.Choices);
 			if (sortByText)
@@ -122,6 +129,9 @@ namespace Syrofen.Framework.Adapting
 		string Label { get; }
 	}
 
+	/// <summary>
+	/// A table column: its label and a value per row.
+	/// </summary>
 	public class ColumnDefinition
 	{
 		private readonly List<object> m_values = new List<object>();
@@ -144,6 +154,9 @@ namespace Syrofen.Framework.Adapting
 		}
 	}
 
+	/// <summary>
+	/// A table: its label, row labels and columns.
+	/// </summary>
 	public class TableEditorModel : ITableEditorModel
 	{
 		private readonly List<string> m_rowLabels = new List<string>();
@@ -206,6 +219,9 @@ namespace Syrofen.Framework.Adapting
 
 namespace Syrofen.Framework.Support
 {
+	/// <summary>
+	/// The host's error log.
+	/// </summary>
 	public class ErrorLogger
 	{
 		private static readonly ErrorLogger s_instance = new ErrorLogger();
@@ -229,6 +245,9 @@ namespace Syrofen.Support.Support
 {
 	public enum DateTimeType { Date, DateTime }
 
+	/// <summary>
+	/// A list of element IDs.
+	/// </summary>
 	public class HmIDCollection : List<int>
 	{
 		public HmIDCollection()
@@ -241,6 +260,9 @@ namespace Syrofen.Support.Support
 		}
 	}
 
+	/// <summary>
+	/// A key and a value, such as a choice's text and value.
+	/// </summary>
 	public class DictionaryEntryEx
 	{
 		public DictionaryEntryEx(object key, object value)

@@ -21,6 +21,9 @@ namespace Syrofen.Framework.Application
 		T QueryTRVExtendedNodeTableModel<T>(int scenarioID, int nodeID, int graphType, HmIDCollection additionalScenarioIDs);
 	}
 
+	/// <summary>
+	/// Answers the report queries from the data set and its profiles.
+	/// </summary>
 	public class QueryReportApplicationState : IQueryReportApplicationState
 	{
 		private readonly IDomainDataSet m_domainDataSet;
