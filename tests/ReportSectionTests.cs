@@ -116,6 +116,11 @@ namespace Syrofen.Reporting.Tests
 			Assert.Equal("1", Value(items, "(none)"));
 			Assert.Equal("2", Value(items, "-Shut Down After Time Delay"));
 			Assert.Equal("1", Value(items, "-Cone"));
+
+			((ModelingElement)m_model.DataSet.DomainElementManager((int)DomainElementType.Pump).Element(m_model.PumpID)).IsActive = false;
+			items = Items(SectionType.NetworkInventory);
+			Assert.Equal("2", Value(items, "Pump"));
+			Assert.Equal("0", Value(items, "-Design Point (1 Point)"));
 		}
 
 		[Fact]

@@ -100,7 +100,6 @@ namespace Syrofen.Reporting.Water
 			HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.Pump);
 			IField startingFluidLevelField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("Physical_PumpDefinitionID", PhysicalAlternativeType, (int)DomainElementType.Pump);
 
-			HmIDCollection allPumpIds = DomainProject.DomainDataSet.DomainElementManager((int)DomainElementType.Pump).ElementIDs();
 			// Key -1 collects pumps that have no usable definition: an ID of 0 or less, or a
 			// definition value that is not a positive int.
 			IDictionary pumpMapList = new Hashtable(6);
@@ -109,11 +108,11 @@ namespace Syrofen.Reporting.Water
 
 			int pumpMapCound = 0;
 
-			for (int i = 0; i < allPumpIds.Count; i++)
+			for (int i = 0; i < enabledElementIDs.Count; i++)
 			{
-				if (allPumpIds[i] > 0)
+				if (enabledElementIDs[i] > 0)
 				{
-					object o = startingFluidLevelField.GetValue(allPumpIds[i]);
+					object o = startingFluidLevelField.GetValue(enabledElementIDs[i]);
 					if (o is int && (int)o > 0)
 					{
 						int pumpDefinitionID = (int)o;
