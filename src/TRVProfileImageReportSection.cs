@@ -67,8 +67,8 @@ namespace Syrofen.Reporting
             string[] aspectArray = aspectRatio.Split(new char[]{':'});
             if (aspectArray.Length == 2)
             {
-                AspectRatioWidth = int.Parse(aspectArray[0], NumberStyles.Any, (IFormatProvider)CultureInfo.InvariantCulture);
-                AspectRatioHeight = int.Parse(aspectArray[1], NumberStyles.Any, (IFormatProvider)CultureInfo.InvariantCulture);
+                AspectRatioWidth = int.Parse(aspectArray[0], NumberStyles.Any, CultureInfo.InvariantCulture);
+                AspectRatioHeight = int.Parse(aspectArray[1], NumberStyles.Any, CultureInfo.InvariantCulture);
             }
         }
     }

@@ -168,9 +168,8 @@ namespace Syrofen.Reporting.Water
 			double[] timeStepinSeconds = DomainProject.DomainDataSet.NumericalEngine("EpaNetEngine").ResultDataConnection.TimeStepsInSeconds(scenarioID);
 			for (int i = 0; i < timeStepinSeconds.Length; i++)
 			{
-				double t = timeStepinSeconds[i];
 				// The comparison is exact, so a value between two stored steps returns -1.
-				if (timeInSeconds == t)
+				if (timeInSeconds == timeStepinSeconds[i])
 				{
 					return i;
 				}
@@ -181,9 +180,7 @@ namespace Syrofen.Reporting.Water
 
 		protected override IReportDefinitionSection NewScenarioSummarySection(int scenarioID)
 		{
-			IReportDefinitionSection reportDefinitionSection = 
-				new WaterScenarioSummarySection(DomainProject, scenarioID); 
-			return reportDefinitionSection;
+			return new WaterScenarioSummarySection(DomainProject, scenarioID);
 		}
 
 		protected override IReportDefinitionSection NewHydraulicSummarySection(int scenarioID)
