@@ -89,10 +89,6 @@ namespace Syrofen.Reporting
 		/// </summary>
 		private void AddSubPeriodicHeadFlowCount()
 		{
-            // The field and the ID collection looked up here are not read later in this method.
-            IField hammerSinusoidalField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("Hammer_Sinusoidal", "Hammer", "PeriodicHeadFlow");
-            HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.PeriodicHeadFlow);
-		
 			int subcount = GetDomainSubcount((int)DomainElementType.PeriodicHeadFlow, "Hammer_Sinusoidal", "Hammer", true, "TransientBehavior", "Hammer", ComparisonOperator.EQ, FieldDataType.t_list, 0);
 			AddSectionItem(TextManager.Current["SinusoidalHead"], subcount.ToString());
 
@@ -113,7 +109,6 @@ namespace Syrofen.Reporting
         /// </summary>
         private void AddSubAirValveCount()
         {
-            HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.AirValve);
             IField airValveTypeField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("AirValveType", HammerAlternativeType, (int)DomainElementType.AirValve);
             IList airValveTypeList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)airValveTypeField, true);
 
@@ -134,7 +129,6 @@ namespace Syrofen.Reporting
 
 		private void AddSubCheckValveCount()
 		{
-			HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.CheckValve);
 			IField checkValveFlowDirectionField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("CheckValveFlowDirection", PhysicalAlternativeType, (int)DomainElementType.CheckValve);
 			IList checkValveList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)checkValveFlowDirectionField, true);
 
@@ -151,8 +145,6 @@ namespace Syrofen.Reporting
 		/// </summary>
 		private void AddSubDischargeToAtmosphereCount()
 		{
-			HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.DischargeToAtmosphere);
-
 			IField dischargeAtmosphericElementTypeField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("DischargeElementType", "Hammer", "DischargeToAtmosphere");
 			IList dischargeAtmosphericElementTypeList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)dischargeAtmosphericElementTypeField);
 
@@ -172,8 +164,6 @@ namespace Syrofen.Reporting
 		/// </summary>
 		private void AddSubSurgeTankCount()
 		{
-			HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.SurgeTank);
-			
 			IField startingFluidLevelField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("SurgeTankType", HammerAlternativeType, (int)DomainElementType.SurgeTank);
 			IList startingFluidLevelList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)startingFluidLevelField, true);
 

@@ -76,7 +76,6 @@ namespace Syrofen.Reporting.Water
 		/// </summary>
 		private void AddSubtankCount()
 		{
-			HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.Tank);
 			IField startingFluidLevelField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("TankSection", PhysicalAlternativeType, (int)DomainElementType.Tank);
 			IList startingFluidLevelList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)startingFluidLevelField, true);
 
