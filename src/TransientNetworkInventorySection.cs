@@ -164,21 +164,21 @@ namespace Syrofen.Reporting
 		/// </summary>
 		private void AddSubSurgeTankCount()
 		{
-			IField startingFluidLevelField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("SurgeTankType", HammerAlternativeType, (int)DomainElementType.SurgeTank);
-			IList startingFluidLevelList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)startingFluidLevelField, true);
+			IField surgeTankTypeField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("SurgeTankType", HammerAlternativeType, (int)DomainElementType.SurgeTank);
+			IList choiceList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)surgeTankTypeField, true);
 
             int subcount = GetDomainSubcount((int)DomainElementType.SurgeTank, "SurgeTankType", "Hammer", (int)SurgeTankType.AirFixed, "TankSection", "Physical", ComparisonOperator.NE, FieldDataType.t_list, (int)TankSection.Cone);
-			AddSectionItem("-" + GetSubelementLabel(startingFluidLevelList, (int)SurgeTankType.AirFixed), subcount.ToString());
+			AddSectionItem("-" + GetSubelementLabel(choiceList, (int)SurgeTankType.AirFixed), subcount.ToString());
 
 			subcount = GetDomainSubcount((int)DomainElementType.SurgeTank, "SurgeTankType", "Hammer", (int)SurgeTankType.AirMaximum, "TankSection", "Physical", ComparisonOperator.NE, FieldDataType.t_list, (int)TankSection.Cone);
-			AddSectionItem("-" + GetSubelementLabel(startingFluidLevelList, (int)SurgeTankType.AirMaximum), subcount.ToString());
+			AddSectionItem("-" + GetSubelementLabel(choiceList, (int)SurgeTankType.AirMaximum), subcount.ToString());
 
-			IField physicalTankSection = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("TankSection", PhysicalAlternativeType, (int)DomainElementType.SurgeTank);
+			IField tankSectionField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("TankSection", PhysicalAlternativeType, (int)DomainElementType.SurgeTank);
 			// The same list variable is reused here for the TankSection choices, so the cone label
 			// is taken from the physical field, not the surge tank type field.
-			startingFluidLevelList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)physicalTankSection, true);
+			choiceList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)tankSectionField, true);
 			subcount = GetDomainSubcount((int)DomainElementType.SurgeTank, "TankSection", "Physical", (int)TankSection.Cone);
-			AddSectionItem("-" + GetSubelementLabel(startingFluidLevelList, (int)TankSection.Cone), subcount.ToString());
+			AddSectionItem("-" + GetSubelementLabel(choiceList, (int)TankSection.Cone), subcount.ToString());
 		}
 	}
 }

@@ -51,18 +51,18 @@ namespace Syrofen.Reporting.Water
                         continue;
                 }
 
-                int subCount = AddElementCount(domainElementTypes[i]);
+                int elementCount = AddElementCount(domainElementTypes[i]);
                 switch ((DomainElementType)domainElementTypes[i])
                 {
                     case DomainElementType.Tank:
-                        if (subCount > 0)
+                        if (elementCount > 0)
                         {
                             AddSubtankCount();
                         }
                         break;
 
                     case DomainElementType.Pump:
-                        if (subCount > 0)
+                        if (elementCount > 0)
                         {
                             AddSubpumpCount();
                         }
@@ -76,17 +76,17 @@ namespace Syrofen.Reporting.Water
 		/// </summary>
 		private void AddSubtankCount()
 		{
-			IField startingFluidLevelField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("TankSection", PhysicalAlternativeType, (int)DomainElementType.Tank);
-			IList startingFluidLevelList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)startingFluidLevelField, true);
+			IField tankSectionField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("TankSection", PhysicalAlternativeType, (int)DomainElementType.Tank);
+			IList tankSectionList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)tankSectionField, true);
 
 			int subcount = GetDomainSubcount((int)DomainElementType.Tank, "TankSection", "Physical", (int)TankSection.Circular);
-			AddSectionItem("-" + GetSubelementLabel(startingFluidLevelList, (int)TankSection.Circular), subcount.ToString());
+			AddSectionItem("-" + GetSubelementLabel(tankSectionList, (int)TankSection.Circular), subcount.ToString());
 
 			subcount = GetDomainSubcount((int)DomainElementType.Tank, "TankSection", "Physical", (int)TankSection.Rectangular);
-			AddSectionItem("-" + GetSubelementLabel(startingFluidLevelList, (int)TankSection.Rectangular), subcount.ToString());
+			AddSectionItem("-" + GetSubelementLabel(tankSectionList, (int)TankSection.Rectangular), subcount.ToString());
 
 			subcount = GetDomainSubcount((int)DomainElementType.Tank, "TankSection", "Physical", (int)TankSection.Cone);
-			AddSectionItem("-" + GetSubelementLabel(startingFluidLevelList, (int)TankSection.Cone), subcount.ToString());
+			AddSectionItem("-" + GetSubelementLabel(tankSectionList, (int)TankSection.Cone), subcount.ToString());
 		}
 
 
@@ -97,7 +97,7 @@ namespace Syrofen.Reporting.Water
 		private void AddSubpumpCount()
 		{
 			HmIDCollection enabledElementIDs = GetActiveElementIDs((int)DomainElementType.Pump);
-			IField startingFluidLevelField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("Physical_PumpDefinitionID", PhysicalAlternativeType, (int)DomainElementType.Pump);
+			IField pumpDefinitionIDField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("Physical_PumpDefinitionID", PhysicalAlternativeType, (int)DomainElementType.Pump);
 
 			// Key -1 collects pumps that have no usable definition: an ID of 0 or less, or a
 			// definition value that is not a positive int.
@@ -105,13 +105,13 @@ namespace Syrofen.Reporting.Water
 			IField pumpDefinitionField = DomainProject.DomainDataSet.FieldManager.SupportElementField("PumpDefinitionType", (int)DomainElementType.PumpDefinition);
 			IList pumpDefinitionList = ChoiceFieldDefinitionFactory.NewFactoryChoiceList((IEnumeratedField)pumpDefinitionField, true);
 
-			int pumpMapCound = 0;
+			int pumpMapCount = 0;
 
 			for (int i = 0; i < enabledElementIDs.Count; i++)
 			{
 				if (enabledElementIDs[i] > 0)
 				{
-					object o = startingFluidLevelField.GetValue(enabledElementIDs[i]);
+					object o = pumpDefinitionIDField.GetValue(enabledElementIDs[i]);
 					if (o is int && (int)o > 0)
 					{
 						int pumpDefinitionID = (int)o;
@@ -123,9 +123,9 @@ namespace Syrofen.Reporting.Water
 							pumpMapList.Add((int)pumpDefinitionType, 0);
 						}
 
-						pumpMapCound = (int)pumpMapList[(int)pumpDefinitionType];
-						pumpMapCound++;
-						pumpMapList[(int)pumpDefinitionType] = pumpMapCound;
+						pumpMapCount = (int)pumpMapList[(int)pumpDefinitionType];
+						pumpMapCount++;
+						pumpMapList[(int)pumpDefinitionType] = pumpMapCount;
 					}
 					else
 					{
@@ -134,9 +134,9 @@ namespace Syrofen.Reporting.Water
 							pumpMapList.Add(-1, 0);
 						}
 
-						pumpMapCound = (int)pumpMapList[-1];
-						pumpMapCound++;
-						pumpMapList[-1] = pumpMapCound;
+						pumpMapCount = (int)pumpMapList[-1];
+						pumpMapCount++;
+						pumpMapList[-1] = pumpMapCount;
 					}
 				}
 				else
@@ -146,9 +146,9 @@ namespace Syrofen.Reporting.Water
 						pumpMapList.Add(-1, 0);
 					}
 
-					pumpMapCound = (int)pumpMapList[-1];
-					pumpMapCound++;
-					pumpMapList[-1] = pumpMapCound;
+					pumpMapCount = (int)pumpMapList[-1];
+					pumpMapCount++;
+					pumpMapList[-1] = pumpMapCount;
 				}
 			}
 
@@ -156,24 +156,24 @@ namespace Syrofen.Reporting.Water
 			// list's order.
 			for (int i = 0; i < pumpDefinitionList.Count; i++)
 			{
-				DictionaryEntryEx idic = (DictionaryEntryEx) pumpDefinitionList[i];
-				int key = (int) idic.Value;
+				DictionaryEntryEx choice = (DictionaryEntryEx) pumpDefinitionList[i];
+				int key = (int) choice.Value;
 
-				pumpMapCound = 0;
+				pumpMapCount = 0;
 				if (pumpMapList.Contains(key))
 				{
-					pumpMapCound = (int)pumpMapList[key];
+					pumpMapCount = (int)pumpMapList[key];
 				}
 
-				AddSectionItem("-" + (string)idic.Key, pumpMapCound.ToString());
+				AddSectionItem("-" + (string)choice.Key, pumpMapCount.ToString());
 			}
 
 
 			// The unassigned-pump row is written only when at least one pump fell into -1.
 			if (pumpMapList.Contains(-1))
 			{
-				pumpMapCound = (int)pumpMapList[-1];
-				AddSectionItem(TextManager.Current["noneWithBrackets"], pumpMapCound.ToString());
+				pumpMapCount = (int)pumpMapList[-1];
+				AddSectionItem(TextManager.Current["noneWithBrackets"], pumpMapCount.ToString());
 			}
 
 			IField hammerPumpTypeField = this.DomainProject.DomainDataSet.FieldManager.DomainElementField("HammerPumpType", "Hammer", "StandardPump");
