@@ -28,7 +28,7 @@ namespace Syrofen.Reporting
             TimeStepIndex = timeStepIndex;
             TimeInSeconds = timeInSeconds;
             WidthOfPageFactor = widthOfPageFactor;
-            GetAspectRatio(aspectRatio);
+            ParseAspectRatio(aspectRatio);
         }
 
         public int GetScenarioID()
@@ -62,7 +62,7 @@ namespace Syrofen.Reporting
         /// Splits "W:H" into width and height using the invariant culture. Any other number of
         /// parts leaves both at 0. A non-numeric part makes int.Parse throw.
         /// </summary>
-        private void GetAspectRatio(string aspectRatio)
+        private void ParseAspectRatio(string aspectRatio)
         {
             string[] aspectArray = aspectRatio.Split(new char[]{':'});
             if (aspectArray.Length == 2)

@@ -158,18 +158,18 @@ namespace Syrofen.Reporting.Water
 		/// </summary>
 		protected override int GetTimeStepIndex(double timeInSeconds, int scenarioID)
 		{
-			IResultDataConnection resultDataConnetion = DomainProject.DomainDataSet.NumericalEngine("EpaNetEngine").ResultDataConnection;
+			IResultDataConnection resultDataConnection = DomainProject.DomainDataSet.NumericalEngine("EpaNetEngine").ResultDataConnection;
 
-			if (!resultDataConnetion.HasResults(scenarioID))
+			if (!resultDataConnection.HasResults(scenarioID))
 			{
 				return -2;
 			}
 
-			double[] timeStepinSeconds = DomainProject.DomainDataSet.NumericalEngine("EpaNetEngine").ResultDataConnection.TimeStepsInSeconds(scenarioID);
-			for (int i = 0; i < timeStepinSeconds.Length; i++)
+			double[] timeStepsInSeconds = DomainProject.DomainDataSet.NumericalEngine("EpaNetEngine").ResultDataConnection.TimeStepsInSeconds(scenarioID);
+			for (int i = 0; i < timeStepsInSeconds.Length; i++)
 			{
 				// The comparison is exact, so a value between two stored steps returns -1.
-				if (timeInSeconds == timeStepinSeconds[i])
+				if (timeInSeconds == timeStepsInSeconds[i])
 				{
 					return i;
 				}
