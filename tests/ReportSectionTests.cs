@@ -15,7 +15,7 @@ using Xunit;
 namespace Syrofen.Reporting.Tests
 {
 	/// <summary>
-	/// Each job through the factory or the public constructors, on the example's model.
+	/// Each section through the factory or the public constructors, on the example's model.
 	/// </summary>
 	public class ReportSectionTests
 	{
